@@ -139,18 +139,19 @@ namespace AWiCICS
         /// <summary>
         /// item selects the new public side. When item is null, the last applied item is used. If
         /// there is none, sharing is only re-asserted on the current pair. In every branch the
-        /// public side is enabled before the private side.
+        /// public side is enabled before the private side. If a step fails, all sharing is turned
+        /// off again, so none is left half-configured, and an error is shown.
         /// </summary>
         public void EnableICS(ListViewItem item)
         {
             try
             {
                 // Refreshes the cached connections before deciding. A null list (enumeration
-                // failed) ends in the catch below with no change.
+                // failed) changes nothing.
                 ArrayList arrayList = GetICSDeviceList(false);
                 NetSharingManagerClass NsManager = new NetSharingManagerClass();
 
-                if (arrayList.Count > 0)
+                if (arrayList != null && arrayList.Count > 0)
                 {
                     // With no public side yet, the first candidate becomes public.
                     if (public_INetConnection == null)
@@ -252,11 +253,13 @@ namespace AWiCICS
             }
             catch (UnauthorizedAccessException)
             {
-                
+                DisableICS();
+                MessageBox.Show(Properties.Resources.strUnknowExceptionOnEnumEveryConnection, Properties.Resources._strErrTitle, MessageBoxButtons.OK);
             }
             catch
             {
-
+                DisableICS();
+                MessageBox.Show(Properties.Resources.strUnknowExceptionOnEnumEveryConnection, Properties.Resources._strErrTitle, MessageBoxButtons.OK);
             }
         }
         /// <summary>

@@ -52,6 +52,28 @@ namespace AWiCICS.Tests
         }
 
         /// <summary>
+        /// Runs action and returns the title of the message box it showed, which is closed, or null.
+        /// </summary>
+        static string BoxTitle(Action action)
+        {
+            string title = null;
+            EventHandler close = null;
+            close = delegate
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is FrmAPICS));
+                if (box == null)
+                    return;
+                Application.Idle -= close;
+                title = box.Text;
+                box.Close();
+            };
+            Application.Idle += close;
+            action();
+            Application.Idle -= close;
+            return title;
+        }
+
+        /// <summary>
         /// Calls Program.Main; when it opens the window, onOpen runs on it once it is shown and
         /// loaded, and the window is closed after.
         /// </summary>
@@ -90,6 +112,11 @@ namespace AWiCICS.Tests
                 form.UpdateNetworkList();
                 Assert.Equal("Ethernet 1", Find<TextBox>(form, "textConnection").Text);
             });
+
+            // With no connection for the adapter, the public share just made is undone and an error shown.
+            WriteState("Running", "none", "none");
+            Assert.Equal("Error", BoxTitle(() => new ApiHelper("{00000000-0000-0000-0000-0000000000FF}").EnableICS(null)));
+            Assert.DoesNotContain(File.ReadAllLines("netcon.txt"), l => l.EndsWith("public") || l.EndsWith("private"));
         }
 
         [Fact]
@@ -102,20 +129,7 @@ namespace AWiCICS.Tests
                 Find<ListView>(form, "listView1").Items[1].Selected = true;
                 Assert.True(apply.Enabled);
 
-                string warning = null;
-                EventHandler closeWarning = null;
-                closeWarning = delegate
-                {
-                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is FrmAPICS));
-                    if (box == null)
-                        return;
-                    Application.Idle -= closeWarning;
-                    warning = box.Text;
-                    box.Close();
-                };
-                Application.Idle += closeWarning;
-                apply.PerformClick();
-                Assert.Equal("Warning", warning);
+                Assert.Equal("Warning", BoxTitle(apply.PerformClick));
                 Assert.Equal("public", Sharing(Lan1));
                 Assert.Equal("none", Sharing(Lan2));
 
