@@ -185,10 +185,8 @@ namespace AWiCICS
                             for (i = 0; i < arrayList.Count; i++)
                             {
                                 INetConnectionProps INetConnectionProps = NsManager.get_NetConnectionProps((INetConnection)arrayList[i]);
-                                // This is a substring match of the connection name against the
-                                // item text (the Name column). The first listed connection whose
-                                // name contains the text wins.
-                                if (INetConnectionProps.Name.Contains(item.Text))
+                                // The item text is the connection name (the Name column).
+                                if (INetConnectionProps.Name == item.Text)
                                 {
                                     break;
                                 }

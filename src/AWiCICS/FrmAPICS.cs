@@ -113,7 +113,7 @@ namespace AWiCICS
                     NetSharingManagerClass NsManager = new NetSharingManagerClass();
 
                     INetConnectionProps INetConnectionProps = NsManager.get_NetConnectionProps(internet);
-                    if (!listViewItem.Text.Contains(INetConnectionProps.Name))
+                    if (listViewItem.Text != INetConnectionProps.Name)
                     {
                         btnAPICSApply.Enabled = true;
                     }

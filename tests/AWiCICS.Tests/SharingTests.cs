@@ -33,7 +33,7 @@ namespace AWiCICS.Tests
                 "service | SharedAccess | " + service,
                 Adapter + " | Wireless | Wireless Adapter | connected | lan | none",
                 Lan1 + " | LAN 1 | Ethernet 1 | connected | lan | " + lan1Sharing,
-                Lan2 + " | LAN 2 | Ethernet 2 | connected | lan | " + lan2Sharing,
+                Lan2 + " | LAN | Ethernet 2 | connected | lan | " + lan2Sharing,
                 "{00000000-0000-0000-0000-000000000003} | BT | Bluetooth Device | connected | lan | none",
                 "{00000000-0000-0000-0000-000000000004} | FW | 1394 Net Adapter | connected | lan | none",
                 "{00000000-0000-0000-0000-000000000005} | LAN 3 | Ethernet 3 | disconnected | lan | none",
@@ -103,7 +103,7 @@ namespace AWiCICS.Tests
             RunMain(new[] { Adapter, "open" }, form =>
             {
                 ListView list = Find<ListView>(form, "listView1");
-                Assert.Equal(new[] { "LAN 1", "LAN 2" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Equal(new[] { "LAN 1", "LAN" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
                 Assert.Equal("Ethernet 2", list.Items[1].SubItems[1].Text);
                 Assert.Equal("public", Sharing(Lan1));
                 Assert.Equal("private", Sharing(Adapter));
@@ -133,6 +133,7 @@ namespace AWiCICS.Tests
                 Assert.Equal("public", Sharing(Lan1));
                 Assert.Equal("none", Sharing(Lan2));
 
+                // "LAN 1", listed first, contains the selected name "LAN".
                 WriteState("Running", "public", "none");
                 apply.PerformClick();
                 Assert.Equal("none", Sharing(Lan1));
@@ -200,7 +201,7 @@ namespace AWiCICS.Tests
             WriteState("Running", "none", "none");
             ApiHelper api = new ApiHelper(Adapter);
             api.EnableICS(null);
-            api.EnableICS(new ListViewItem("LAN 2"));
+            api.EnableICS(new ListViewItem("LAN"));
             Assert.NotNull(api.GetPublicConnection());
 
             WriteState("Running", "none", "none");
