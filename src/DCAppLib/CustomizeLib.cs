@@ -159,11 +159,12 @@ namespace DCAppLib
         {
             try
             {
+                // The library is loaded from beside the program, so it is looked for there.
                 // GetVersionInfo throws when the file is not found, so this call also serves as
                 // the existence check. Any exception is swallowed here and every field keeps its
                 // default.
                 System.Diagnostics.FileVersionInfo myFileVersionInfo =
-                    System.Diagnostics.FileVersionInfo.GetVersionInfo("AWiCCust.dll");
+                    System.Diagnostics.FileVersionInfo.GetVersionInfo(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AWiCCust.dll"));
 
                 if (myFileVersionInfo != null)
                 {

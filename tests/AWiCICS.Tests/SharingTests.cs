@@ -169,7 +169,7 @@ namespace AWiCICS.Tests
         }
 
         [Fact]
-        public void CustomerLibraryInTheCurrentDirectoryBrandsTheProgram()
+        public void CustomerLibraryBesideTheProgramBrandsIt()
         {
             Assert.Equal(CustomerRes.CustomerResource.ICSCName(), DCAppLib.CustomizeLib.ICSName("Internet Connection Sharing"));
         }
