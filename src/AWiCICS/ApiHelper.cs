@@ -82,7 +82,8 @@ namespace AWiCICS
                             {
                                 INetSharingConfiguration INetSharingConfiguration =
                                     NsManager.get_INetSharingConfigurationForINetConnection(INetConnection);
-                                if (INetSharingConfiguration.SharingConnectionType == tagSHARINGCONNECTIONTYPE.ICSSHARINGTYPE_PUBLIC)
+                                if (INetSharingConfiguration.SharingEnabled &&
+                                    INetSharingConfiguration.SharingConnectionType == tagSHARINGCONNECTIONTYPE.ICSSHARINGTYPE_PUBLIC)
                                 {
                                     public_INetConnection = INetConnection;
                                 }
@@ -282,12 +283,14 @@ namespace AWiCICS
         }
         /// <summary>
         /// SharedAccess is the Windows service behind connection sharing. A new controller is
-        /// opened on each call, so the status is read fresh every time.
+        /// opened and closed on each call, so the status is read fresh every time.
         /// </summary>
         public ServiceControllerStatus GetICSState()
         {
-            ServiceController MyService = new ServiceController("SharedAccess");
-            return MyService.Status;
+            using (ServiceController MyService = new ServiceController("SharedAccess"))
+            {
+                return MyService.Status;
+            }
         }
     }
 }
