@@ -57,7 +57,7 @@ namespace AWiCICS
             // Adapters whose device name contains either substring are never offered as the
             // internet side.
             string bluetoothStrFilter = "Bluetooth";
-            string dotNet1394StrFilter = "1394";
+            string ieee1394StrFilter = "1394";
             
             if (SharingCollection != null)
             {
@@ -66,7 +66,7 @@ namespace AWiCICS
                     INetConnectionProps INetConnectionProps = NsManager.get_NetConnectionProps(INetConnection);
                     if ((!INetConnectionProps.Guid.Contains(_guid.ToUpper()))
                         && (!INetConnectionProps.DeviceName.Contains(bluetoothStrFilter))
-                        && (!INetConnectionProps.DeviceName.Contains(dotNet1394StrFilter))
+                        && (!INetConnectionProps.DeviceName.Contains(ieee1394StrFilter))
                         && (INetConnectionProps.Status == tagNETCON_STATUS.NCS_CONNECTED))
                     {
                         if ((INetConnectionProps.MediaType == tagNETCON_MEDIATYPE.NCM_LAN) ||
