@@ -165,8 +165,6 @@ namespace AWiCICS
                         }
 
                         public_INetConnection = (INetConnection)arrayList[0];
-                        INetConnectionProps INetConnectionProps =
-                            NsManager.get_NetConnectionProps(private_INetConnection);
 
                         INetSharingConfiguration =
                             NsManager.get_INetSharingConfigurationForINetConnection(private_INetConnection);
@@ -219,7 +217,6 @@ namespace AWiCICS
                             }
 
                             public_INetConnection = (INetConnection)arrayList[i];
-                            INetConnectionProps INetConnectionProps = NsManager.get_NetConnectionProps(private_INetConnection);
 
                             INetSharingConfiguration =
                                 NsManager.get_INetSharingConfigurationForINetConnection(private_INetConnection);
@@ -239,7 +236,6 @@ namespace AWiCICS
                                 INetSharingConfiguration.EnableSharing(tagSHARINGCONNECTIONTYPE.ICSSHARINGTYPE_PUBLIC);
                             }
 
-                            INetConnectionProps INetConnectionProps = NsManager.get_NetConnectionProps(private_INetConnection);
                             INetSharingConfiguration =
                                 NsManager.get_INetSharingConfigurationForINetConnection(private_INetConnection);
                             if (!INetSharingConfiguration.SharingEnabled)
