@@ -171,7 +171,7 @@ namespace DCAppLib
                     GetCustomRes();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
